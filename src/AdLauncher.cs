@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows an ad on entry and moves to the level picker after waitTime seconds.
+/// </summary>
+public class AdLauncher : MonoBehaviour
+{
+	public float waitTime;
+	public GUITexture  backButton;
+
+	float initialtime;
+	Vector3 scale = new Vector3();
+	string message;
+
+	void Start () 
+	{
+		StartApp.StartAppWrapper.loadAd();
+		initialtime = Time.time;
+	}
+	
+	/// <summary>
+	/// Awake runs before Start, so the ad is shown first and another is requested for later.
+	/// </summary>
+	void Awake()
+	{
+		StartApp.StartAppWrapper.showAd();
+		StartApp.StartAppWrapper.loadAd();
+	}
+	
+	void Update()
+	{
+		float actualtime = Time.time;
+		
+		// The condition stays true on every later frame too, so LoadLevel is called again until
+		// the scene changes.
+		if(actualtime - initialtime > waitTime)
+		{
+			Application.LoadLevel("LevelLoader");
+			backButton.enabled = true;
+		}
+	}
+}

@@ -39,6 +39,8 @@ namespace UnityEngine
 
 		/// <summary>The texts of the GUI controls drawn in the last frame.</summary>
 		public static readonly List<string> controls = new List<string>();
+		/// <summary>The screen rects of the GUI areas begun in the last frame.</summary>
+		public static readonly List<Rect> areas = new List<Rect>();
 
 		static Engine()
 		{
@@ -51,12 +53,12 @@ namespace UnityEngine
 		/// </summary>
 		public static void Reset()
 		{
-			objects.Clear();
+			Unload();
 			builders.Clear();
-			routines.Clear();
 			sounds.Clear();
 			urls.Clear();
 			controls.Clear();
+			areas.Clear();
 			PlayerPrefs.values.Clear();
 			frame = 0;
 			scene = sceneRequested = pendingScene = null;
@@ -89,10 +91,20 @@ namespace UnityEngine
 				Debug.LogError("Scene \"" + sceneName + "\" is not in the build.");
 				return;
 			}
-			objects.Clear();
-			routines.Clear();
+			Unload();
 			scene = sceneName;
 			build();
+		}
+
+		/// <summary>OnDestroy on the behaviours of objects that have been active, then drops them all.</summary>
+		static void Unload()
+		{
+			foreach (GameObject o in objects.ToArray())
+				foreach (Component component in o.components.ToArray())
+					if (component is MonoBehaviour && ((MonoBehaviour)component).awoken)
+						Call(component, "OnDestroy");
+			objects.Clear();
+			routines.Clear();
 		}
 
 		/// <summary>Input handed to the next frame only.</summary>
@@ -129,6 +141,7 @@ namespace UnityEngine
 					routines.Remove(routine);
 			Run("LateUpdate");
 			controls.Clear();
+			areas.Clear();
 			Run("OnGUI");
 
 			EndInput();

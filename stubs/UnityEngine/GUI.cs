@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's immediate-mode GUI. There is no layout and no drawing: each control
-// adds its text to Engine.controls, and a click or slider move that the host handed in
+// adds its text to Engine.controls, each area its place on the screen to Engine.areas, and a click or slider move that the host handed in
 // (Engine.Click, Engine.Slide) is answered by the control it names, which sets GUI.changed.
 using System;
 
@@ -35,7 +35,14 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static void BeginArea(Rect screenRect) { }
+		/// <summary>Records the area's corners through GUI.matrix, relative to any enclosing area.</summary>
+		public static void BeginArea(Rect screenRect)
+		{
+			Vector3 min = GUI.matrix.MultiplyPoint3x4(new Vector3(screenRect.x, screenRect.y, 0));
+			Vector3 max = GUI.matrix.MultiplyPoint3x4(new Vector3(screenRect.x + screenRect.width, screenRect.y + screenRect.height, 0));
+			Engine.areas.Add(new Rect(min.x, min.y, max.x - min.x, max.y - min.y));
+		}
+
 		public static void EndArea() { }
 		public static void BeginHorizontal() { }
 		public static void EndHorizontal() { }

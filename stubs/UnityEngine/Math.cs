@@ -201,6 +201,15 @@ namespace UnityEngine
 				}
 			};
 		}
+
+		public Vector3 MultiplyPoint3x4(Vector3 p)
+		{
+			if (m == null)
+				return p;
+			return new Vector3(m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3],
+			                   m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7],
+			                   m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
+		}
 	}
 
 	public static class Mathf

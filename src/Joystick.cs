@@ -15,8 +15,8 @@ public class Joystick : MonoBehaviour {
 	// If we don't use this then each Joystick must be polled for touch.
 	private static string joysticksTag = "joystick";
 	/// <summary>
-	/// Shared by all instances and filled once by the first Awake. It lets each joystick release a
-	/// finger that another one has just latched.
+	/// Shared by all instances and filled by the first Awake of each scene. It lets each joystick
+	/// release a finger that another one has just latched.
 	/// </summary>
 	private static List<Joystick> joysticks;	// A reference to all joysticks instantiated.
 	private static bool enumeratedJoysticks = false;
@@ -129,6 +129,11 @@ public class Joystick : MonoBehaviour {
 			guiBoundary.min.y = defaultRect.y - guiTouchOffset.y;
 			guiBoundary.max.y = defaultRect.y + guiTouchOffset.y;
 		}
+	}
+	
+	// The next scene's joysticks collect themselves again
+	void OnDestroy(){
+		enumeratedJoysticks = false;
 	}
 	
 	public void Enable(){

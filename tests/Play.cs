@@ -15,7 +15,6 @@ static class Play
 	{
 		Engine.Reset();
 		typeof(GameInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		typeof(Joystick).GetField("enumeratedJoysticks", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scenes.Register();
 	}
 

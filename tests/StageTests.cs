@@ -286,6 +286,21 @@ public class StageTests
 	}
 
 	[Fact]
+	public void JoysticksOfAReloadedLevelReleaseAFingerAnotherLatches()
+	{
+		Engine.Frame();
+		Engine.Load("Stage1");
+		Joystick stick = GameObject.FindGameObjectsWithTag("joystick")[0].GetComponent<Joystick>();
+		GUITexture texture = Scenes.Overlay("Pad", "joystick", 0, 0, 0, 0, true);
+		texture.pixelInset = new Rect(200, 0, 200, 100);
+		Joystick pad = texture.gameObject.AddComponent<Joystick>();
+		pad.touchPad = true;
+		Engine.Frame(0.02f, Play.At(90, 90, TouchPhase.Began));
+		Engine.Frame(0.02f, Play.At(250, 50, TouchPhase.Moved));
+		Assert.True(pad.isFingerDown && !stick.isFingerDown);
+	}
+
+	[Fact]
 	public void JoystickWithoutATextureDeactivatesItself()
 	{
 		settings.joystick.guiTexture.texture = null;

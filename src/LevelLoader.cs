@@ -183,7 +183,7 @@ public class LevelLoader : MonoBehaviour {
 		
 		float
 
-		buttonWidth = Screen.width - leftBorder * 2;
+		buttonWidth = originalWidth - leftBorder * 2;
 		
 		//Is for create the selection grid
 		int selectionResult = 0;

@@ -62,7 +62,7 @@ public class Options : MonoBehaviour {
         // substitute matrix - only scale is altered from standard
         GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, scale);
         
-		GUILayout.BeginArea(new Rect(Screen.width*0.1f, Screen.height*0.16f, 500,400));
+		GUILayout.BeginArea(new Rect(originalWidth*0.1f, originalHeight*0.16f, 500,400));
 		
 		GUILayout.BeginVertical();
 		GUILayout.Label(lblMusicVolume);

@@ -179,6 +179,18 @@ public class MenuTests
 		Assert.Equal("Title", Engine.sceneRequested);
 	}
 
+	[Fact]
+	public void OptionsAndPickerAreasKeepTheirPlaceOnALargerScreen()
+	{
+		Screen.width = 960;
+		Screen.height = 640;
+		Options();
+		Picker(0, 0, 20);
+		Assert.Equal(96, Engine.areas[0].x, 3);
+		Assert.Equal(102.4f, Engine.areas[0].y, 3);
+		Assert.Equal(new Rect(40, 40, 880, 540), Engine.areas[1]);
+	}
+
 	static LevelLoader Picker(int won, int played, int totalLevels)
 	{
 		PlayerPrefs.SetInt("LastLevelWon", won);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's immediate-mode GUI. There is no layout and no drawing: each control
-// adds its text to Engine.controls, each area its place on the screen to Engine.areas, and a click or slider move that the host handed in
-// (Engine.Click, Engine.Slide) is answered by the control it names, which sets GUI.changed.
+// adds its text to Engine.controls, each area its place on the screen to Engine.areas, and a click or
+// slider move that the host handed in (Engine.Click, Engine.Slide) is answered by the control it
+// names, which sets GUI.changed.
 using System;
 
 namespace UnityEngine

@@ -213,7 +213,7 @@ public class Joystick : MonoBehaviour {
 
 						foreach(Joystick j in joysticks){
 							if(j == this) continue;
-							j.latchedFinger = touch.fingerId;;
+							j.latchedFinger = touch.fingerId;
 						}
 					}
 					

@@ -157,7 +157,7 @@ public class LevelLoader : MonoBehaviour {
 		// Get the first level to start that page
 		int firstLevelofPage = levelsPerPage * (actualPage - 1);
 		
-		int levelToCreate = firstLevelofPage + 1;;
+		int levelToCreate = firstLevelofPage + 1;
 	
 		for (int i = 0; i < levelsInPage; i++)
 		{
@@ -181,9 +181,7 @@ public class LevelLoader : MonoBehaviour {
 	{	
 		GUI.skin = levelLoaderSkin;
 		
-		float
-
-		buttonWidth = originalWidth - leftBorder * 2;
+		float buttonWidth = originalWidth - leftBorder * 2;
 		
 		//Is for create the selection grid
 		int selectionResult = 0;

@@ -19,12 +19,11 @@ public class ButtonsBehaviour : MonoBehaviour {
 		
 		audio.volume = PlayerPrefs.GetFloat("SfxVolume");
 		
-		string ll;
-		ll = Application.systemLanguage.ToString();
+		string language = Application.systemLanguage.ToString();
 		
 		// Only a Spanish system language picks the Spanish textures; every other language falls
 		// back to English.
-		if(ll == "Spanish")
+		if(language == "Spanish")
 		{
 			normal = normalES;
 			pressed = pressedES;

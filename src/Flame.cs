@@ -11,8 +11,8 @@ public class Flame : MonoBehaviour {
 	{
 		if(col.gameObject.CompareTag("sphero"))
 		{	
-			Vector3 starPosition = col.gameObject.transform.position;
-			Instantiate(explosion, starPosition, new Quaternion(-90.0f, 0, 0, 90));
+			Vector3 explosionPosition = col.gameObject.transform.position;
+			Instantiate(explosion, explosionPosition, new Quaternion(-90.0f, 0, 0, 90));
 			audio.PlayOneShot(boom,PlayerPrefs.GetFloat("SfxVolume"));
 			col.gameObject.SetActive(false);
 			// Flagged in the same frame as the hit, so no delay follows the explosion.

@@ -67,10 +67,9 @@ public class LevelLoader : MonoBehaviour {
 			evenLevels = false;
 		}
 
-		string ll;
-		ll = Application.systemLanguage.ToString();
+		string language = Application.systemLanguage.ToString();
 		
-		if(ll == "Spanish")
+		if(language == "Spanish")
 		{
 			lblLevel = "Nivel";
 			lblLock = "Bloqueado";

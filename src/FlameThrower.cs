@@ -13,7 +13,7 @@ public class FlameThrower : MonoBehaviour {
 	float nextFire;
 
 	bool fireEnabled;
-	bool flag;
+	bool fireStartPending;
 	
 	// Use this for initialization
 	void Start () {
@@ -22,7 +22,7 @@ public class FlameThrower : MonoBehaviour {
 		// Fire stays enabled for the first fireTime seconds.
 		nextFire = fireTime;
 		fireEnabled = true;
-		flag = true;
+		fireStartPending = true;
 		initialtime = Time.time;
 		audio.enabled = true;
 		audio.mute = false;
@@ -41,9 +41,9 @@ public class FlameThrower : MonoBehaviour {
 			if(fireEnabled)
 			{
 				fireEnabled = false;
-				// Flag makes the sound and collider start once per on phase instead of every
-				// frame.
-				flag = true;
+				// fireStartPending makes the sound and collider start once per on phase instead
+				// of every frame.
+				fireStartPending = true;
 			}
 			else
 			{
@@ -60,12 +60,12 @@ public class FlameThrower : MonoBehaviour {
 		
 		if(fireEnabled)
 		{
-			if(flag)
+			if(fireStartPending)
 			{
 				flameCollider.SetActive(true);
 				audio.PlayOneShot(torch,PlayerPrefs.GetFloat("SfxVolume"));
 				fire.emissionRate = 100;
-				flag = false;
+				fireStartPending = false;
 			}
 		}
 		else

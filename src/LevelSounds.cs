@@ -10,12 +10,12 @@ public class LevelSounds : MonoBehaviour {
 	public AudioClip gameOver;
 	public bool delay;
 	
-	bool flag;
+	bool waitingForEnd;
 	
 	void Start () 
 	{
 		audio.volume = PlayerPrefs.GetFloat("SfxVolume");
-		flag = true;
+		waitingForEnd = true;
 	}
 	
 	void Update () 
@@ -31,17 +31,17 @@ public class LevelSounds : MonoBehaviour {
 			waitTime = 0.0f;
 		}
 		
-		// The shared flag makes sure only one end clip plays. If both states are set in the same
+		// waitingForEnd makes sure only one end clip plays. If both states are set in the same
 		// frame, the win clip is chosen.
-		if(GameInfo.Instance.levelCompleted && flag)
+		if(GameInfo.Instance.levelCompleted && waitingForEnd)
 		{
-			flag = false;
+			waitingForEnd = false;
 			StartCoroutine(waitAndPlay(win, waitTime));
 		}
 
-		if(GameInfo.Instance.gameOver && flag)
+		if(GameInfo.Instance.gameOver && waitingForEnd)
 		{
-			flag = false;
+			waitingForEnd = false;
 			StartCoroutine(waitAndPlay(gameOver, waitTime));
 		}
 	}

@@ -316,13 +316,13 @@ public class MainSettings : MonoBehaviour {
 	/// </summary>
 	int accumulatedStars()
 	{
-		int temp=0;
+		int stars=0;
 		
 		for(var i=1; i<level; i++)
 		{
-			temp += PlayerPrefs.GetInt("Stars_L"+i.ToString());
+			stars += PlayerPrefs.GetInt("Stars_L"+i.ToString());
 		}
 		
-		return temp;
+		return stars;
 	}
 }

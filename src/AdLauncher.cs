@@ -29,11 +29,9 @@ public class AdLauncher : MonoBehaviour
 	
 	void Update()
 	{
-		float actualtime = Time.time;
-		
 		// The condition stays true on every later frame too, so LoadLevel is called again until
 		// the scene changes.
-		if(actualtime - initialtime > waitTime)
+		if(Time.time - initialtime > waitTime)
 		{
 			Application.LoadLevel("LevelLoader");
 			backButton.enabled = true;

@@ -30,9 +30,7 @@ public class FlameThrower : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float actualTime = Time.time;
-		
-		if(actualTime - initialtime > nextFire)
+		if(Time.time - initialtime > nextFire)
 		{
 			// Stepping the deadline by a fixed fireTime keeps the cycle from drifting. With
 			// fireTime 2, it toggles at 2, 4, 6 s after start.

@@ -9,8 +9,6 @@ public class AdLauncher : MonoBehaviour
 	public GUITexture  backButton;
 
 	float initialtime;
-	Vector3 scale = new Vector3();
-	string message;
 
 	void Start () 
 	{

@@ -30,7 +30,6 @@ public class Joystick : MonoBehaviour {
 	private Rect touchZone;						// Used to identify the extents of our TouchPad.
 	private float tapTimeWindow = 0.0f; 			// How much time there is left for a tap to occur.
 	private Vector2 fingerDownPos;				// Where we first detected the touch.
-	private float firstDeltaTime;
 	
 
 	private int lastFingerId = -1;				// Finger last used for this joystick.

@@ -20,9 +20,6 @@ public class Options : MonoBehaviour {
 	float oldSliderValueSfx=0.1f;
 	float sliderValueSensitivity=10.0f;
 	
-	bool sfxChanged;
-	
-	
 	Vector3 scale;
 	
 	void Start () {

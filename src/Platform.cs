@@ -13,9 +13,6 @@ public class Platform : MonoBehaviour {
 	public float target;
 	public float displacementSpeed;
 	
-	float initialLocation;
-	float finalLocation;
-	
 	Vector3 originalPosition;
 	/// <summary>
 	/// If no axis flag is set this stays at zero, and the platform moves toward the world origin.
